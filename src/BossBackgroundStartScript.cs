@@ -125,10 +125,10 @@ public class BossBackgroundStartScript : MonoBehaviour
 
     void UpdateThirdStage()
     {
-        // The offset builds up from random steps of up to 3 per axis and is clamped to ±10. It
-        // replaces localPosition, so it is measured from the parent's origin, not m_DefaultPos.
+        // The offset builds up from random steps of up to 3 per axis and is clamped to ±10 about
+        // m_DefaultPos.
         Vector3 offset = GetRandomOffset();
-        m_BossName.GetComponent<RectTransform>().localPosition = offset;
+        m_BossName.GetComponent<RectTransform>().localPosition = m_DefaultPos + offset;
 
         GetRandomOffset();
         // Each W press removes m_Damage. With 100 max health and damage 1, the bar drops 1% per

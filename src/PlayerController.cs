@@ -107,8 +107,8 @@ public class PlayerController : ICharController
             CheckBackToFlip(horizontal > 0);
         }
         
-        // With no input, horizontal is zero and MOVE_LEFT is sent.
-        BackPart?.ReceiveEvent(horizontal > 0? EventType.MOVE_RIGHT : EventType.MOVE_LEFT);
+        // The back part is told the kept facing, so with no input it keeps the last direction.
+        BackPart?.ReceiveEvent(m_CurrentIsRight ? EventType.MOVE_RIGHT : EventType.MOVE_LEFT);
 
         if (BackPart != null)
         { 
