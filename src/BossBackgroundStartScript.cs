@@ -130,7 +130,6 @@ public class BossBackgroundStartScript : MonoBehaviour
         Vector3 offset = GetRandomOffset();
         m_BossName.GetComponent<RectTransform>().localPosition = m_DefaultPos + offset;
 
-        GetRandomOffset();
         // Each W press removes m_Damage. With 100 max health and damage 1, the bar drops 1% per
         // press.
         if (Input.GetKeyDown(KeyCode.W))

@@ -108,7 +108,9 @@ public class InvHeadScript : MonoBehaviour {
     }
 
     void ChangeImagesColor(Color32 backgroundColor, Color32 itemColor) {
-        m_BackgroundImage.GetComponent<Image>().color = backgroundColor;
+        if (m_BackgroundImage != null) {
+            m_BackgroundImage.GetComponent<Image>().color = backgroundColor;
+        }
         this.GetComponent<Image>().color = itemColor;
     }
 

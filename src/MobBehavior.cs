@@ -46,18 +46,18 @@ public class MobBehavior : MonoBehaviour
             }
         }
 
-        // Leaving the zone around StartPosition stops the mob and sends it back. This runs after
-        // the player check, so it wins over the chase.
+        // Leaving the zone around StartPosition stops the mob's horizontal motion and sends it
+        // back. This runs after the player check, so it wins over the chase.
         if (System.Math.Abs(transform.position.x - StartPosition.x) > PatrolZoneSize)
         {
             if (transform.position.x < StartPosition.x)
             {
-                rb2d.velocity = Vector2.zero;
+                rb2d.velocity = new Vector2(0, rb2d.velocity.y);
                 Direction = 1;
             }
             else
             {
-                rb2d.velocity = Vector2.zero;
+                rb2d.velocity = new Vector2(0, rb2d.velocity.y);
                 Direction = -1;
             }
         }
@@ -75,9 +75,9 @@ public class MobBehavior : MonoBehaviour
         }
 
         _Sprite.flipX = Direction > 0;
-        // Velocity is zeroed before each impulse, so speed settles at MoveSpeed / mass instead of
-        // growing.
-        rb2d.velocity = Vector2.zero;
+        // Horizontal velocity is zeroed before each impulse, so speed settles at MoveSpeed / mass
+        // instead of growing, and a fall keeps its vertical speed.
+        rb2d.velocity = new Vector2(0, rb2d.velocity.y);
 
         Vector2 move = new Vector2(Direction, 0);
         rb2d.AddForce(move * MoveSpeed, ForceMode2D.Impulse);

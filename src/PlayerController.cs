@@ -328,12 +328,12 @@ public class PlayerController : ICharController
             }
             else if (m_SelectedBodyPart.GetComponent<LegsController>())
             {
-                // Legs do not use SwapPartOfBody; the pickup also adds one health point and moves
-                // the body reference to the new part.
+                // Legs do not use SwapPartOfBody; the pickup also adds one health point, up to
+                // MAX_HEALTH, and moves the body reference to the new part.
                 LegsController part = m_SelectedBodyPart.GetComponent<LegsController>();
                 if (part != null)
                 {
-                    Health++;
+                    Health = System.Math.Min(Health + 1, MAX_HEALTH);
                     Debug.Log("Legs");
 
                     if (part.gameObject.GetComponent<Rigidbody2D>())
@@ -561,6 +561,7 @@ public class PlayerController : ICharController
         {
             DropBodyPart(Head);
             Head = null;
+            HeadSpriteRenderer = null;
 
             return;
         }

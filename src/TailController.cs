@@ -50,13 +50,13 @@ public class TailController : BackController
             animator = transform.GetChild(0).GetComponent<Animator>();
         }
         
-        // The hit window shrinks only while the reload runs, so _HitTime longer than the reload
-        // keeps the hit active.
+        // The hit window shrinks apart from the reload, so _HitTime longer than the reload still
+        // ends the hit.
         if (AbilityReloadLast >= 0)
         {
             AbilityReloadLast -= Time.deltaTime;
-            _HitWillStopIn -= Time.deltaTime;
         }
+        _HitWillStopIn -= Time.deltaTime;
 
         if (_HitWillStopIn < 0)
         {

@@ -64,14 +64,14 @@ public class WingsController : BackController
         // Runs every frame, so it overrides the direction set by ReceiveEvent.
         directionRight = GetDirection();
 
-        // The dash timer runs only during the reload, so a dashTime longer than AbilityReloadTime
-        // never ends the dash.
+        // The dash timer runs apart from the reload, so a dashTime longer than AbilityReloadTime
+        // still ends the dash.
         if (AbilityReloadLast > 0)
         {
             
             AbilityReloadLast -= Time.deltaTime;
-            StartdashTime -= Time.deltaTime;
         }
+        StartdashTime -= Time.deltaTime;
         
         if (isStartDash && StartdashTime < 0)
         {

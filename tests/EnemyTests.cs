@@ -34,6 +34,11 @@ public class EnemyTests : SceneTest
         Play(1);
         Assert.Equal(new Vector2(-1, 0), body.velocity);
 
+        // A falling mob keeps its fall while it turns back.
+        body.velocity = new Vector2(0, -3);
+        Play(1);
+        Assert.Equal(new Vector2(-1, -3), body.velocity);
+
         Contact("OnTriggerEnter2D", mob.gameObject, player.gameObject);
         Assert.Equal(4, player.Health);
 

@@ -84,6 +84,13 @@ public class InterfaceTests : SceneTest
         Assert.Equal(player.LeftHand.AbilityReloadLast / 5, slot.m_CooldownImage.GetComponent<Image>().fillAmount, 3);
         Assert.InRange(slot.m_CooldownImage.GetComponent<Image>().fillAmount, 0.9f, 1);
 
+        // A slot without a background still shows its part.
+        var bare = UiImage("BareSlot").AddComponent<InvHeadScript>();
+        bare.m_CharController = player;
+        bare.m_CooldownImage = UiImage("BareCooldown");
+        Play(1);
+        Assert.Equal(new Color32(255, 255, 255, 255), (Color32)bare.GetComponent<Image>().color);
+
         slot.m_BodyType = "BackPart";
         Play(1);
         Assert.Same(wingsSprite, icon.sprite);

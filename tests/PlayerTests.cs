@@ -169,6 +169,14 @@ public class PlayerTests : SceneTest
         Assert.False(tail._IsStartHit);
         player.GetDamage(1);
         Assert.Equal(4, player.Health);
+
+        // A hit longer than the reload still ends.
+        tail.AbilityReloadTime = 0.5f;
+        Play(10);
+        Play(1, 0, KeyCode.LeftShift);
+        Assert.True(tail._IsStartHit);
+        Play(11);
+        Assert.False(tail._IsStartHit);
     }
 
     [Fact]
@@ -190,6 +198,14 @@ public class PlayerTests : SceneTest
         Play(1, -1);
         Play(1, 0, KeyCode.LeftShift);
         Assert.Equal(-1000, body.velocity.x);
+
+        // A dash longer than the reload still ends.
+        ((WingsController)player.BackPart).dashTime = 2;
+        Play(10);
+        Play(1, 0, KeyCode.LeftShift);
+        Assert.Equal(-1000, body.velocity.x);
+        Play(21);
+        Assert.Equal(Vector2.zero, body.velocity);
     }
 
     [Fact]
@@ -225,7 +241,7 @@ public class PlayerTests : SceneTest
         Assert.NotSame(legs, player.Legs);
         Play(2, 0, KeyCode.F);
         Assert.Same(legs, player.Legs);
-        Assert.Equal(6, player.Health);
+        Assert.Equal(PlayerController.MAX_HEALTH, player.Health);
         var x = player.transform.position.x;
         Play(1, 1);
         Assert.Equal(x + 2, player.transform.position.x, 3);
