@@ -7,14 +7,14 @@ using UnityEngine;
 public class LeftHand : IUserPart
 {
     protected Timer m_timerActive;
-    protected Timer m_TimeerCoolDown;
+    protected Timer m_TimerCoolDown;
 
     protected Color defaultColor;
     // Start is called before the first frame update
     public void Start()
     {
         m_timerActive = new Timer();
-        m_TimeerCoolDown = new Timer();
+        m_TimerCoolDown = new Timer();
         // Reading material gives this renderer its own material instance, so the tint affects only
         // this hand.
         defaultColor = GetComponent<Renderer>().material.color;
@@ -41,17 +41,17 @@ public class LeftHand : IUserPart
 
         // The cooldown timer's Update result feeds AbilityReloadLast, which the inventory slot
         // divides by AbilityReloadTime.
-        AbilityReloadLast = m_TimeerCoolDown.Update();
+        AbilityReloadLast = m_TimerCoolDown.Update();
         m_timerActive.Update();
     }
 
     public override void UseAbility()
     {
         // A new use starts only after the cooldown has elapsed; calls made earlier do nothing.
-        if (m_TimeerCoolDown.IsTimeElapsed())
+        if (m_TimerCoolDown.IsTimeElapsed())
         {
             m_timerActive.Start(3f);
-            m_TimeerCoolDown.Start(AbilityReloadTime);
+            m_TimerCoolDown.Start(AbilityReloadTime);
             GetComponent<Renderer>().material.color = Color.red;
         }
     }

@@ -13,11 +13,11 @@ public class ShamanLeftHand : LeftHand
 
     public override void UseAbility()
     {
-        if (m_TimeerCoolDown.IsTimeElapsed())
+        if (m_TimerCoolDown.IsTimeElapsed())
         {
             m_timerActive.Start(3.0f);
 
-            m_TimeerCoolDown.Start(AbilityReloadTime);
+            m_TimerCoolDown.Start(AbilityReloadTime);
             GetComponent<Renderer>().material.color = Color.red;
             Strike();
         }
