@@ -12,14 +12,14 @@ public class PlayerController : ICharController
     // VISUAL FILTER
     public CVDFilter filter;
 
-    public int Health = 5;
+    public int Health = MAX_HEALTH;
 
     private int _AngularVelocity;
     private int _Rotation;
     private int _RotationCoef;
 
     private bool isRightDir = true;
-    private Vector3 lastMoveDir = new Vector3(0, 0, 0);
+    private Vector3 lastPosition = new Vector3(0, 0, 0);
 
     private bool m_CurrentIsRight = true;
     private SpriteRenderer HeadSpriteRenderer;
@@ -97,8 +97,7 @@ public class PlayerController : ICharController
         SetSelectedBodyPart();
 
         float horizontal = Input.GetAxis("Horizontal");
-        // Holds the position rather than a direction.
-        lastMoveDir = transform.position;
+        lastPosition = transform.position;
 
         // The dead zone keeps the last facing when there is no input, so the back part does not
         // flip back and forth.
@@ -348,7 +347,7 @@ public class PlayerController : ICharController
                     part.gameObject.transform.SetParent(gameObject.transform);
 
                     Legs = part;
-                    SetHeadParams(currentPos, WhatPartOfBodyToChange.LEGS);
+                    SetPartParams(currentPos, WhatPartOfBodyToChange.LEGS);
 
                     Legs.userObject = gameObject;
                     // Must follow setting userObject so the jump and move code finds the player's
@@ -381,7 +380,7 @@ public class PlayerController : ICharController
                 {
                     Debug.Log("BackController");
 
-                    // Reset before attaching so the back rotation set in SetHeadParams is not
+                    // Reset before attaching so the back rotation set in SetPartParams is not
                     // combined with its dropped pose.
                     part.gameObject.transform.rotation = Quaternion.identity;
                     part.gameObject.transform.localRotation = Quaternion.identity;
@@ -421,7 +420,7 @@ public class PlayerController : ICharController
             // Set as child from player
             newPart.gameObject.transform.SetParent(gameObject.transform);
             oldPart = newPart;
-            SetHeadParams(currentPos, whatPartOfBody);
+            SetPartParams(currentPos, whatPartOfBody);
         }
         else
         {
@@ -433,7 +432,7 @@ public class PlayerController : ICharController
 
             oldPart = newPart;
 
-            SetHeadParams(breakPos, whatPartOfBody);
+            SetPartParams(breakPos, whatPartOfBody);
         }
 
         // Set this to userObaje
@@ -450,7 +449,7 @@ public class PlayerController : ICharController
     /// <summary>
     /// Places a just-attached part at its fixed local offset, scale and rotation in the slot.
     /// </summary>
-    private void SetHeadParams(Vector3 playerPosition, WhatPartOfBodyToChange whatPartOfBody)
+    private void SetPartParams(Vector3 playerPosition, WhatPartOfBodyToChange whatPartOfBody)
     {
         IUserPart part = null;
         Vector3 vectorPosition;
@@ -612,11 +611,11 @@ public class PlayerController : ICharController
 
         // AddComponent returns null when a Rigidbody2D already exists, so the existing one is used
         // instead.
-        var rigang = part.gameObject.AddComponent<Rigidbody2D>();
-        if (rigang == null)
-            rigang = part.gameObject.GetComponent<Rigidbody2D>();
+        var partRigidbody = part.gameObject.AddComponent<Rigidbody2D>();
+        if (partRigidbody == null)
+            partRigidbody = part.gameObject.GetComponent<Rigidbody2D>();
 
-        rigang.AddForce(Vector2.up * 5, ForceMode2D.Impulse);
+        partRigidbody.AddForce(Vector2.up * 5, ForceMode2D.Impulse);
 
         foreach (var c in allColliders)
         {
