@@ -89,8 +89,8 @@ public class LegsController : IUserLegs
         }
         // coef is already negative when moving left, so the same Translate works for both
         // directions.
-        var un_flip = new Vector3(coef, 0, 0);
-        userObject.transform.Translate(un_flip*moveSpeed);
+        var move = new Vector3(coef, 0, 0);
+        userObject.transform.Translate(move*moveSpeed);
     }
 
     public override void MoveRight(float coef)
@@ -105,7 +105,7 @@ public class LegsController : IUserLegs
             return;
         }
 
-        var un_flip = new Vector3(coef, 0, 0);
-        userObject.transform.Translate(un_flip*moveSpeed);
+        var move = new Vector3(coef, 0, 0);
+        userObject.transform.Translate(move*moveSpeed);
     }
 }

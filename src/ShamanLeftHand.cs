@@ -56,15 +56,15 @@ public class ShamanLeftHand : LeftHand
 
         var colliderThrow = toStrike.GetComponent<Collider2D>();
 
-        var colliders = transform.parent.transform;
+        var player = transform.parent.transform;
 
         // workaround to avoid collider to pleyer comppnents
-        foreach (Transform c in colliders)
+        foreach (Transform c in player)
         {
             Debug.Log($"[HEAD]{c.name}");
-            var allCill = c.GetComponents<Collider2D>();
+            var partColliders = c.GetComponents<Collider2D>();
 
-            foreach (Collider2D col in allCill)
+            foreach (Collider2D col in partColliders)
             {
                 Physics2D.IgnoreCollision(colliderThrow, col);
             }
